@@ -49,9 +49,9 @@ public class PresentController : MonoBehaviour {
 		RaycastHit2D hit = Physics2D.Linecast(transform.position - new Vector3(0, 7.5f), transform.position + new Vector3(0, 9));
 		if (!hit) {
 			BoxCollider2D bbox = GetComponent<BoxCollider2D>();
-			hit = Physics2D.Linecast(transform.position - new Vector3(bbox.size.x/2, 7.5f), transform.position + new Vector3(bbox.size.x/2, 9));
+			hit = Physics2D.Linecast(transform.position - new Vector3(bbox.size.x/2, 7.5f), transform.position + new Vector3(-bbox.size.x/2, 9));
 			if (!hit) {
-				hit = Physics2D.Linecast(transform.position - new Vector3(-bbox.size.x/2, 7.5f), transform.position + new Vector3(-bbox.size.x/2, 9));
+				hit = Physics2D.Linecast(transform.position - new Vector3(-bbox.size.x/2, 7.5f), transform.position + new Vector3(bbox.size.x/2, 9));
 			}
 		}
 		if (hit) {

@@ -32,6 +32,7 @@ public class SoundController : MonoBehaviour {
 		musicSource.clip = TitleBGM;
 		musicSource.Play();
 		playingTitle = true;
+		replaySong = false;
 	}
 	
 	public void PlayStageTheme() {

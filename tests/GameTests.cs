@@ -202,6 +202,11 @@ public class Rules : GameTest {
 		for (int i = 1; i < tracks.Length; i++) {
 			Assert.Equal(i % 2 == 1, tracks[i] == tracks[i - 1]);
 		}
+		Application.LoadLevel(1);
+		Engine.Step(1);
+		Application.LoadLevel(2);
+		Engine.Step(1);
+		Assert.StartsWith("Stage", sound.musicSource.clip.name);
 	}
 
 	[Fact]

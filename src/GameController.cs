@@ -7,9 +7,9 @@ public class GameController : MonoBehaviour {
 	/// <summary>
 	/// Half-sizes are kept as statics so other scripts measure against screen edges.
 	/// </summary>
-	public static float HWIDTH = 160 / 2;
+	public static float HWIDTH = WIDTH / 2;
 	public static float HEIGHT = 90;
-	public static float HHEIGHT = 90/2.0f;
+	public static float HHEIGHT = HEIGHT/2.0f;
 	
 	public PlayerController Player;
 	public UIController UIC;

@@ -33,8 +33,7 @@ public class CommController : MonoBehaviour {
 		} else {
 			go = Instantiate(Resources.Load("Prefabs/Presents/p0-"+Random.Range(0,10)), pos, Quaternion.identity) as GameObject;
 		}
-		PresentController pcon = go.GetComponent(typeof(PresentController)) as PresentController;
-		pcon.SetDestination(dest);
+		go.GetComponent<PresentController>().SetDestination(dest);
 	}
 	
 	void FixedUpdate() {

@@ -43,8 +43,7 @@ public class CommController : MonoBehaviour {
 		if (Next <= 0 && grounded) {
 			GeneratePresent();
 			// Integer range 3 to 6, so the next drop comes after 1.5 to 3 seconds of game time.
-			float p = Random.Range(3, 7);
-			Next = p * 0.5f;
+			Next = Random.Range(3, 7) * 0.5f;
 		}
 		
 		if (!grounded) {
